@@ -86,7 +86,7 @@ public class Walk : MonoBehaviour
             // Converts radians to degrees; Atan covers only ±90°, so 180 is taken off for leftward
             // motion.
             float ang = Mathf.Atan(velocity.y/velocity.x) * 57.29583f;
-            ang = (left)? ang - 180 : ang;
+            ang = (velocity.x < 0)? ang - 180 : ang;
             child.rotation = Quaternion.AngleAxis(ang, new Vector3(0,0,1));
         }
       
