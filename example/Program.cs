@@ -82,7 +82,7 @@ public static class Program
         foreach (var member in family)
             member.SetActive(false);
         var ingredients = "chile pimienta jengibre azucar miel chocolate cafe cacao toronja".Split(' ')
-            .Select((n, i) => Piece(n, "Ingredient", 0)).ToList();
+            .Select(n => Piece(n, "Ingredient", 0)).ToList();
         for (int i = 0; i < ingredients.Count; i++)
             ingredients[i].AddComponent<Ingredient>().Familiar = family[i / 3];
 
