@@ -244,9 +244,10 @@ namespace UnityEngine
                 b.started = true;
                 Call(b, "Start");
             }
-            foreach (var body in objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
+            var live = objects.Where(o => o.activeInHierarchy).ToList();
+            foreach (var body in live.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
                 body.transform.position += (Vector3)body.velocity * deltaTime;
-            Contacts(objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).ToList());
+            Contacts(live.SelectMany(o => o.components.OfType<Collider2D>()).ToList());
             foreach (var b in behaviours.Where(b => b.started))
                 Call(b, "Update");
             foreach (var r in routines.Where(r => time >= r.until).ToList())
