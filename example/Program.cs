@@ -9,6 +9,8 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
+    static readonly string[] Family = { "Papa", "Mama", "Abuela" };
+
     public static void Main()
     {
         Console.WriteLine(Step("load Juego"));
@@ -78,7 +80,7 @@ public static class Program
         var furniture = "silla mesa sofa cama lampara armario estante sillon reloj espejo".Split(' ');
         for (int i = 0; i < furniture.Length; i++)
             Piece(furniture[i], "Furniture", 20 + 4 * i);
-        var family = new[] { "Papa", "Mama", "Abuela" }.Select(n => new GameObject(n)).ToArray();
+        var family = Family.Select(n => new GameObject(n)).ToArray();
         foreach (var member in family)
             member.SetActive(false);
         var ingredients = "chile pimienta jengibre azucar miel chocolate cafe cacao toronja".Split(' ')
@@ -159,7 +161,7 @@ public static class Program
         return line + $" | player {player.transform.position} [{string.Join(" ", flags)}] holding {held?.name ?? "nothing"}"
             + $" | wants {wanted?.name} at {piece?.transform.position} | ingredient {order.GetChild(0).GetComponent<SpriteRenderer>().sprite?.name ?? "none"}"
             + $" | oven {bake.GetComponent<SpriteRenderer>().sprite.name} count {bake.count}"
-            + $" | family back [{string.Join(" ", new[] { "Papa", "Mama", "Abuela" }.Where(n => GameObject.Find(n) != null))}]"
+            + $" | family back [{string.Join(" ", Family.Where(n => GameObject.Find(n) != null))}]"
             + FormattableString.Invariant($" | lives {lives}/{manage.TotalLifes} | {GameObject.Find("Tiempo").transform.localScale.x * 60:F1} s left")
             + $" | sign {(GameObject.Find("Cartel") != null ? "shown" : "hidden")} | camera {camera.position}";
     }
