@@ -59,6 +59,8 @@ public class Ask : MonoBehaviour
             Furniture.sprite = null;
             Grabbing.GiveFurniture();
             Destroy(objeto);
+            if (ingredient == null)
+                return;
             ingredient.SetActive(true);
             // Released ingredients always appear at this fixed spot.
             ingredient.transform.position = new Vector3(5.86f, -0.25f, 0);

@@ -97,9 +97,12 @@ public class Manage : MonoBehaviour
 
     /// <summary>
     /// Returns a sprite rather than an object, so requests are compared by sprite.
+    /// Null once every piece has been delivered.
     /// </summary>
     public Sprite GetRandomFurniture()
     {
+        if (furniture.Count == 0)
+            return null;
         int rand = Random.Range(0, furniture.Count);
         return furniture[rand].GetComponent<SpriteRenderer>().sprite;
 

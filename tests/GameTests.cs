@@ -109,6 +109,10 @@ public class GameTests
             Assert.NotEqual(wanted, Icon(1));
         }
         Assert.Null(Icon(0));
+        // The last piece empties the pool: nothing is wanted, and the clock still costs a life.
+        Carry(Wanted(), -5, 0);
+        Assert.Null(Icon(1));
+        Assert.Contains("lives 2/3", Program.Step("0 0 0 0 3001"));
     }
 
     [Fact]
