@@ -44,7 +44,7 @@ public class Manage : MonoBehaviour
         {
             // Icons sit one unit apart from 5 units right of the camera; with 3 lives they land at
             // +5, +6 and +7.
-            LifesList[i] = Instantiate(lifePrefab, new Vector3(this.Camera.transform.position.x + i*1 + 5, this.Camera.transform.position.y - 4.5f, 4), Quaternion.identity);
+            LifesList[i] = Instantiate(lifePrefab, new Vector3(this.Camera.transform.position.x + i + 5, this.Camera.transform.position.y - 4.5f, 4), Quaternion.identity);
             LifesList[i].GetComponent<SpriteRenderer>().sprite = Life;
             // Parented to the camera so the icons move with the view.
             LifesList[i].transform.parent = this.Camera.transform;
