@@ -87,7 +87,7 @@ public class Walk : MonoBehaviour
             // motion.
             float ang = Mathf.Atan(velocity.y/velocity.x) * 57.29583f;
             ang = (velocity.x < 0)? ang - 180 : ang;
-            child.rotation = Quaternion.AngleAxis(ang, new Vector3(0,0,1));
+            child.rotation = Quaternion.AngleAxis(ang, Vector3.forward);
         }
       
     }
